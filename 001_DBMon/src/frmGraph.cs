@@ -6,9 +6,8 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 
-using DKData;
 using DKGraph;
-using misaRo40;
+using misaRo;
 
 namespace DBMon {
     /// <summary>
@@ -91,7 +90,7 @@ namespace DBMon {
             this.cresultDataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.ctimeDataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.celNID = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.ckSelect = new DKData.DataGridViewCheckBoxExColumn();
+            this.ckSelect = new DBMon.DataGridViewCheckBoxExColumn();
             this.cmbType = new System.Windows.Forms.DataGridViewComboBoxColumn();
             this.cmbColor = new System.Windows.Forms.DataGridViewComboBoxColumn();
             this.mONItemsBindingSource = new System.Windows.Forms.BindingSource(this.components);
@@ -99,7 +98,7 @@ namespace DBMon {
             this.grpCtrl = new DKGraph.GrpCtrl();
             this.cmsGrp = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.mnuCopy = new System.Windows.Forms.ToolStripMenuItem();
-            this.dataGridViewCheckBoxExColumn1 = new DKData.DataGridViewCheckBoxExColumn();
+            this.dataGridViewCheckBoxExColumn1 = new DBMon.DataGridViewCheckBoxExColumn();
             this.dataGridViewCheckBoxColumn1 = new System.Windows.Forms.DataGridViewCheckBoxColumn();
             this.hlpGrp = new System.Windows.Forms.HelpProvider();
             this.splTD.Panel1.SuspendLayout();
@@ -649,8 +648,8 @@ namespace DBMon {
                     prm.NumName = dw.Cells["celCNAME"].Value.ToString();
                     
                     //タイプ設定
-                    prm.Type = GrpParam.GrpTypes.ggtLine;
-                    if (dw.Cells["cmbType"].Value.ToString() == "棒") { prm.Type = GrpParam.GrpTypes.ggtBar; }
+                    prm.Type = GrpParam.GrpTypes.LINE;
+                    if (dw.Cells["cmbType"].Value.ToString() == "棒") { prm.Type = GrpParam.GrpTypes.BAR; }
 
                     //項目取得
                     prm.Member_X = "ctime";
