@@ -388,7 +388,6 @@ namespace DBMon {
             // 
             this.mONItemsBindingSource.DataMember = "MONItems";
             this.mONItemsBindingSource.DataSource = this.dsItem;
-            this.mONItemsBindingSource.Sort = "nsort";
             // 
             // dsItem
             // 
@@ -493,6 +492,8 @@ namespace DBMon {
             // The designer binds mONItemsBindingSource to its own empty DsItem. Re-pointing it
             // here makes the grid show the caller's data set, and the DataMember stays "MONItems".
             mONItemsBindingSource.DataSource = dsItem;
+            // Mono の BindingSource は初期化中(BeginInit～EndInit)の Sort を受け付けないので、ここで設定する。
+            mONItemsBindingSource.Sort = "nsort";
         }
 
         #region イベント定義

@@ -547,7 +547,6 @@ namespace DBMon {
             // 
             this.mONItemsBindingSource.DataMember = "MONItems";
             this.mONItemsBindingSource.DataSource = this.dsItem;
-            this.mONItemsBindingSource.Sort = "nsort";
             // 
             // dsItem
             // 

@@ -61,6 +61,8 @@ namespace DBMon {
 		/// </summary>
 		public frmMain() {
 			InitializeComponent();
+			// Mono の BindingSource は初期化中(BeginInit～EndInit)の Sort を受け付けないので、ここで設定する。
+			this.mONItemsBindingSource.Sort = "nsort";
 			//
 			mnuUpdate.Enabled = ApplicationDeployment.IsNetworkDeployed;	// クリック動作にネットワークデプロイメントが必要
 			//
@@ -940,6 +942,8 @@ namespace DBMon {
 		/// フォームのサイズ変更が起きた場合の処理
 		/// </summary>
 		private void frmMain_SizeChanged(object sender, EventArgs e) {
+			// InitializeComponent の自動スケーリング(DPI・フォント差)でも呼ばれるが、環境情報はまだ無い。
+			if (this.p_env == null) { return; }
 			Boolean bVisible = true;
 			// When minimized in tray mode the window is hidden. In every other state the current
 			// size is recorded, with MIN_SIZE as the lower bound.
