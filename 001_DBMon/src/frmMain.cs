@@ -812,7 +812,7 @@ namespace DBMon {
 			if (!e.Cancel) {
 				e.Cancel = !confrimSave();	// 未保存時の警告
 				//
-				if (!e.Cancel) {
+				if (!e.Cancel && this.p_ldSuccess) {	// 読込に失敗した状態では保存しない
 					// XML情報の保存
 					string msg = "";
 					string syserr = "";
@@ -1056,7 +1056,6 @@ namespace DBMon {
 			int icnt = 0;
 			// 監視項目分ループ
 			for (int i = 0; i < this.p_items.Length; i++) {
-				// wrCount is called for progress, but its body is empty.
 				wrCount(i+1, this.p_items.Length);
 				//
 				if (Run(p_items[i].id, false, ref this.p_items[i].result)) { icnt++; }
@@ -1088,6 +1087,8 @@ namespace DBMon {
 		/// ステータスバー行に進捗を出力する
 		/// </summary>
 		private void wrCount(int now, int all) { 
+			tsslMsg.Text = "一括確認中(" + now.ToString() + "/" + all.ToString() + ")";
+			Application.DoEvents();
 		}
 
 		/// <summary>

@@ -1,0 +1,57 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DBMon.Tests {
+	/// <summary>
+	/// メイン画面：監視、初回起動、終了時の保存
+	/// </summary>
+	public class MainTests {
+		/// <summary>
+		/// SQLite の監視項目2件（正常・SQL誤り）を置いたデータフォルダ
+		/// </summary>
+		private static string MkData(out int idOk, out int idErr) {
+			string dir = TestUtil.NewDataDir();
+			string db = Path.Combine(dir, "mon.db");
+			TestUtil.Sqlite(db, "CREATE TABLE t (v INTEGER)", "INSERT INTO t VALUES (2)");
+			DsConn dsc = new DsConn();
+			int nconn = TestUtil.AddConn(dsc, "ローカル", 4, "", "", db, "", "");
+			dsc.DBConnInfo.WriteXml(Path.Combine(dir, CommCls.FN_CONN_XML));
+			DsItem dsi = new DsItem();
+			idOk = TestUtil.AddItem(dsi, "件数", nconn, "SELECT v FROM t", "1");
+			idErr = TestUtil.AddItem(dsi, "誤り", nconn, "SELECT FROM nothing", "");
+			dsi.MONItems.WriteXml(Path.Combine(dir, CommCls.FN_ITEM_XML));
+			return dir;
+		}
+
+		private static DataGridViewRow Row(frmMain f, int id) {
+			return TestUtil.Get<DataGridView>(f, "dgvItem").Rows.Cast<DataGridViewRow>().First(r => (int)r.Cells["dgvID"].Value == id);
+		}
+
+		[Fact]
+		public void Monitoring_ChangeIsShownAndWrittenToHistory_FailingItemIsSwitchedOff() {
+			int idOk, idErr;
+			string dir = MkData(out idOk, out idErr);
+			frmMain f = null;
+			var msgs = TestUtil.Answer(() => {
+				f = new frmMain();
+				f.Show();
+				TestUtil.Pump(() => (string)Row(f, idErr).Cells["dgvValid"].Value == "OFF" && TestUtil.HistLines(dir).Length > 0, 10000);
+			});
+			try {
+				Assert.Equal(Color.LightCyan, Row(f, idOk).DefaultCellStyle.BackColor);
+				Assert.Equal("2", Row(f, idOk).Cells["dgvTxtResult"].Value);
+				Assert.Matches("^" + idOk + ", .+, \"2\"$", TestUtil.HistLines(dir).Single());
+				Assert.Equal(Color.DarkOrange, Row(f, idErr).DefaultCellStyle.BackColor);
+				Assert.Equal("OFF", Row(f, idErr).Cells["dgvValid"].Value);
+				Assert.Contains(msgs, m => m.StartsWith("実行エラー:"));
+			} finally {
+				f.Dispose();
+			}
+		}
+	}
+}
