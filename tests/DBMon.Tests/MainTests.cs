@@ -53,5 +53,45 @@ namespace DBMon.Tests {
 				f.Dispose();
 			}
 		}
+
+		[Fact]
+		public void FirstStart_WithoutEnvFile_OpensWithDefaults() {
+			TestUtil.NewDataDir();
+			frmMain f = null;
+			var msgs = TestUtil.Answer(() => { f = new frmMain(); f.Show(); TestUtil.Pump(() => false, 300); });
+			try {
+				Assert.StartsWith("例外発生:環境ファイル読込に失敗しました。", msgs.Single());
+				Assert.True(f.Visible);
+				Assert.Equal(1.0, f.Opacity);
+				DataGridView dgv = TestUtil.Get<DataGridView>(f, "dgvItem");
+				Assert.Equal(new[] { 180, 110, 110, 100, 80 },
+					new[] { "dgvBtnName", "dgvTxtResult", "dgvTxtTime", "dgvCmbConn", "dgvTxtSpan" }.Select(c => dgv.Columns[c].Width));
+				Assert.True(TestUtil.Get<ToolStripMenuItem>(f, "mnuSBar").Checked);
+			} finally {
+				f.Dispose();
+			}
+		}
+
+		[Fact]
+		public void ExitAfterFailedLoad_DoesNotSave() {
+			int idOk, idErr;
+			string dir = MkData(out idOk, out idErr);
+			string items = File.ReadAllText(Path.Combine(dir, CommCls.FN_ITEM_XML));
+			File.WriteAllText(Path.Combine(dir, CommCls.FN_CONN_XML), "<DsConn><DBConnInfo>");
+			frmMain f = null;
+			var msgs = TestUtil.Answer(() => {
+				f = new frmMain();
+				f.Show();
+				TestUtil.Pump(() => false, 300);
+				f.Handle.ToString();	// Mono では Show() の後にハンドルが作り直し待ちのことがある
+				f.Close();
+				TestUtil.Pump(() => f.IsDisposed, 3000);
+			}, DialogResult.Yes, DialogResult.OK);
+			Assert.Contains(msgs, m => m.StartsWith("例外発生:接続情報のXMLファイル読込に失敗しました。"));
+			Assert.Contains(msgs, m => m.StartsWith("確認:ファイルの読込に失敗しています。"));
+			Assert.True(f.IsDisposed);
+			Assert.Equal(items, File.ReadAllText(Path.Combine(dir, CommCls.FN_ITEM_XML)));
+			Assert.False(File.Exists(Path.Combine(dir, CommCls.FN_ENV_XML)));
+		}
 	}
 }

@@ -16,15 +16,15 @@ namespace DBMon.Tests {
 	/// テストの共通処理：データフォルダ、画面の非公開メンバー、メッセージボックスへの応答
 	/// </summary>
 	static class TestUtil {
-		public const string PG = "localhost";	// .ci/run が起動するサーバー（dbmon_test, ユーザー dbmon）
-
 		/// <summary>
-		/// 新しいデータフォルダ（dbmsInfo.xml 入り）を作り、getDataPath がそこを返すようにする
+		/// 新しいデータフォルダ（出荷時の dbmsInfo.xml, dbConnect.xml, MONItems.xml 入り）を作り、getDataPath がそこを返すようにする
 		/// </summary>
 		public static string NewDataDir() {
 			string dir = Path.Combine(Path.GetTempPath(), "dbmon_test_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
-			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, CommCls.FN_DBMS_XML), Path.Combine(dir, CommCls.FN_DBMS_XML));
+			foreach (string fn in new[] { CommCls.FN_DBMS_XML, CommCls.FN_CONN_XML, CommCls.FN_ITEM_XML }) {
+				File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fn), Path.Combine(dir, fn));
+			}
 			Environment.SetEnvironmentVariable("CLICKONCE_DATA_DIRECTORY", dir);
 			return dir;
 		}
@@ -72,6 +72,8 @@ namespace DBMon.Tests {
 		/// action の間に出たメッセージボックスを「タイトル:本文」で記録し、answers の順（尽きたらOK）で答える
 		/// </summary>
 		public static List<string> Answer(Action action, params DialogResult[] answers) {
+			// 前のテストで破棄した画面宛てのメッセージを先に処理しておく（Mono ではこれでモーダルループが抜けてしまう）
+			Pump(() => false, 200);
 			List<string> shown = new List<string>();
 			Queue<DialogResult> queue = new Queue<DialogResult>(answers);
 			HashSet<Form> done = new HashSet<Form>();
