@@ -410,6 +410,13 @@ namespace DBMon {
 		/// 接続情報が無い行に印を付ける
 		/// </summary>
 		private void dgvItem_DataBindingComplete( object sender, DataGridViewBindingCompleteEventArgs e ){
+			markRows();
+		}
+
+		/// <summary>
+		/// 接続情報が無い行に印を付け、直った行は戻す（Mono は行の追加・移動では DataBindingComplete を出さないので編集後にも呼ぶ）
+		/// </summary>
+		private void markRows(){
 			foreach( DataGridViewRow row in dgvItem.Rows ){
 				if( dsConn.DBConnInfo.Rows.Find(row.Cells["nconn"].Value) == null ){
 					cCom.setDataErrRowColor(dgvItem, row.Index);
@@ -476,6 +483,7 @@ namespace DBMon {
 			rowSet(row);
 			try{
 				dsItem.MONItems.Rows.Add(row);
+				markRows();
 				dgvItem.CurrentCell = dgvItem.Rows[dgvItem.Rows.Count - 1].Cells["cname"];
 			}catch( ConstraintException ex ){
 				cCom.MsgBoxCon(ex);
@@ -491,6 +499,7 @@ namespace DBMon {
 				drv.Row.BeginEdit();
 				rowSet(drv.Row);
 				drv.Row.EndEdit();
+				markRows();
 			}catch( ConstraintException ex ){
 				drv.Row.CancelEdit();
 				cCom.MsgBoxCon(ex);
@@ -501,6 +510,7 @@ namespace DBMon {
 			DataRowView drv = curRow();
 			if( drv != null ){
 				drv.Row.Delete();
+				markRows();
 			}
 		}
 
@@ -513,6 +523,7 @@ namespace DBMon {
 			}
 			int index = dgvItem.CurrentRow.Index;
 			if( cCom.swapRow(dvItem, index, dir) ){
+				markRows();
 				dgvItem.CurrentCell = dgvItem.Rows[index + dir].Cells["cname"];
 			}
 		}
