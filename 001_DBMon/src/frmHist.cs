@@ -11,14 +11,14 @@ namespace DBMon {
 	/// </summary>
 	public class frmHist : System.Windows.Forms.Form {
 		private System.Windows.Forms.DataGridView dgvHist;
-		private System.Windows.Forms.DataGridViewComboBoxColumn nid;
+		private System.Windows.Forms.DataGridViewTextBoxColumn nid;
 		private System.Windows.Forms.DataGridViewTextBoxColumn ctime;
 		private System.Windows.Forms.DataGridViewTextBoxColumn cresult;
 		private System.Windows.Forms.Button btnGraph;
 		private System.Windows.Forms.Button btnClose;
 		private void InitializeComponent(){
 			this.dgvHist = new System.Windows.Forms.DataGridView();
-			this.nid = new System.Windows.Forms.DataGridViewComboBoxColumn();
+			this.nid = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.ctime = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.cresult = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.btnGraph = new System.Windows.Forms.Button();
@@ -45,15 +45,13 @@ namespace DBMon {
 			this.dgvHist.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
 			this.dgvHist.Size = new System.Drawing.Size(474, 320);
 			this.dgvHist.TabIndex = 0;
+			this.dgvHist.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.dgvHist_CellFormatting);
 			// 
 			// nid
 			// 
 			this.nid.DataPropertyName = "nid";
-			this.nid.DisplayMember = "cname";
-			this.nid.DisplayStyle = System.Windows.Forms.DataGridViewComboBoxDisplayStyle.Nothing;
 			this.nid.HeaderText = "名称";
 			this.nid.Name = "nid";
-			this.nid.ValueMember = "nid";
 			this.nid.Width = 160;
 			// 
 			// ctime
@@ -124,7 +122,6 @@ namespace DBMon {
 			dsItem = ds;
 			//
 			ldHist();
-			nid.DataSource = dsItem.MONItems;
 			dgvHist.DataSource = new DataView(dsItem.HistCSV, "", "ctime", DataViewRowState.CurrentRows);
 		}
 
@@ -166,6 +163,19 @@ namespace DBMon {
 			}
 			result = result.Substring(1, result.Length - 2).Replace("\"\"", "\"");
 			return new object[] { int.Parse(line.Substring(0, p1)), DateTime.Parse(line.Substring(p1 + 2, p2 - p1 - 2)), result };
+		}
+
+		/// <summary>
+		/// 名称列は nid からモニター項目の名称を引いて表示する
+		/// </summary>
+		private void dgvHist_CellFormatting( object sender, DataGridViewCellFormattingEventArgs e ){
+			if( dgvHist.Columns[e.ColumnIndex].Name == "nid" ){
+				DataRow item = dsItem.MONItems.Rows.Find(e.Value);
+				if( item != null ){
+					e.Value = item["cname"].ToString();
+					e.FormattingApplied = true;
+				}
+			}
 		}
 
 		private void btnGraph_Click( object sender, System.EventArgs e ){
