@@ -11,7 +11,7 @@ namespace DBMon {
 		private System.Windows.Forms.DataGridView dgvConn;
 		private System.Windows.Forms.DataGridViewTextBoxColumn nconn;
 		private System.Windows.Forms.DataGridViewTextBoxColumn ctitle;
-		private System.Windows.Forms.DataGridViewComboBoxColumn ndbms;
+		private System.Windows.Forms.DataGridViewTextBoxColumn ndbms;
 		private System.Windows.Forms.ComboBox cmbDbms;
 		private System.Windows.Forms.Label lblDbms;
 		private System.Windows.Forms.TextBox txtTitle;
@@ -51,7 +51,7 @@ namespace DBMon {
 			this.dgvConn = new System.Windows.Forms.DataGridView();
 			this.nconn = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.ctitle = new System.Windows.Forms.DataGridViewTextBoxColumn();
-			this.ndbms = new System.Windows.Forms.DataGridViewComboBoxColumn();
+			this.ndbms = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.cmbDbms = new System.Windows.Forms.ComboBox();
 			this.lblDbms = new System.Windows.Forms.Label();
 			this.txtTitle = new System.Windows.Forms.TextBox();
@@ -97,6 +97,7 @@ namespace DBMon {
 			this.dgvConn.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
 			this.dgvConn.Size = new System.Drawing.Size(434, 150);
 			this.dgvConn.TabIndex = 0;
+			this.dgvConn.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.dgvConn_CellFormatting);
 			this.dgvConn.SelectionChanged += new System.EventHandler(this.dgvConn_SelectionChanged);
 			// 
 			// nconn
@@ -116,11 +117,8 @@ namespace DBMon {
 			// ndbms
 			// 
 			this.ndbms.DataPropertyName = "ndbms";
-			this.ndbms.DisplayMember = "cname";
-			this.ndbms.DisplayStyle = System.Windows.Forms.DataGridViewComboBoxDisplayStyle.Nothing;
 			this.ndbms.HeaderText = "DBMS";
 			this.ndbms.Name = "ndbms";
-			this.ndbms.ValueMember = "ndbms";
 			this.ndbms.Width = 130;
 			// 
 			// lblTitle
@@ -370,7 +368,6 @@ namespace DBMon {
 			dsItem = dsi;
 			p_commit = false;
 			//
-			ndbms.DataSource = dsConn.DBMSInfo;
 			cmbDbms.DisplayMember = "cname";
 			cmbDbms.ValueMember = "ndbms";
 			cmbDbms.DataSource = new DataView(dsConn.DBMSInfo, "", "ndbms", DataViewRowState.CurrentRows);
@@ -387,6 +384,19 @@ namespace DBMon {
 				return null;
 			}
 			return (DataRowView)dgvConn.CurrentRow.DataBoundItem;
+		}
+
+		/// <summary>
+		/// DBMS列は ndbms からDBMS情報の名前を引いて表示する
+		/// </summary>
+		private void dgvConn_CellFormatting( object sender, DataGridViewCellFormattingEventArgs e ){
+			if( dgvConn.Columns[e.ColumnIndex].Name == "ndbms" ){
+				DataRow dbms = dsConn.DBMSInfo.Rows.Find(e.Value);
+				if( dbms != null ){
+					e.Value = dbms["cname"].ToString();
+					e.FormattingApplied = true;
+				}
+			}
 		}
 
 		/// <summary>

@@ -11,9 +11,9 @@ namespace DBMon {
 		private System.Windows.Forms.DataGridView dgvItem;
 		private System.Windows.Forms.DataGridViewTextBoxColumn nid;
 		private System.Windows.Forms.DataGridViewTextBoxColumn cname;
-		private System.Windows.Forms.DataGridViewComboBoxColumn nconn;
+		private System.Windows.Forms.DataGridViewTextBoxColumn nconn;
 		private System.Windows.Forms.DataGridViewTextBoxColumn nspan;
-		private System.Windows.Forms.DataGridViewCheckBoxColumn cvalid;
+		private DBMon.DataGridViewCheckBoxExColumn cvalid;
 		private System.Windows.Forms.Button btnUp;
 		private System.Windows.Forms.Button btnDown;
 		private System.Windows.Forms.Label lblName;
@@ -52,9 +52,9 @@ namespace DBMon {
 			this.dgvItem = new System.Windows.Forms.DataGridView();
 			this.nid = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.cname = new System.Windows.Forms.DataGridViewTextBoxColumn();
-			this.nconn = new System.Windows.Forms.DataGridViewComboBoxColumn();
+			this.nconn = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.nspan = new System.Windows.Forms.DataGridViewTextBoxColumn();
-			this.cvalid = new System.Windows.Forms.DataGridViewCheckBoxColumn();
+			this.cvalid = new DBMon.DataGridViewCheckBoxExColumn();
 			this.btnUp = new System.Windows.Forms.Button();
 			this.btnDown = new System.Windows.Forms.Button();
 			this.lblName = new System.Windows.Forms.Label();
@@ -99,6 +99,7 @@ namespace DBMon {
 			this.dgvItem.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
 			this.dgvItem.Size = new System.Drawing.Size(394, 170);
 			this.dgvItem.TabIndex = 0;
+			this.dgvItem.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.dgvItem_CellFormatting);
 			this.dgvItem.DataBindingComplete += new System.Windows.Forms.DataGridViewBindingCompleteEventHandler(this.dgvItem_DataBindingComplete);
 			this.dgvItem.SelectionChanged += new System.EventHandler(this.dgvItem_SelectionChanged);
 			// 
@@ -119,11 +120,8 @@ namespace DBMon {
 			// nconn
 			// 
 			this.nconn.DataPropertyName = "nconn";
-			this.nconn.DisplayMember = "ctitle";
-			this.nconn.DisplayStyle = System.Windows.Forms.DataGridViewComboBoxDisplayStyle.Nothing;
 			this.nconn.HeaderText = "接続先";
 			this.nconn.Name = "nconn";
-			this.nconn.ValueMember = "nconn";
 			// 
 			// nspan
 			// 
@@ -244,7 +242,7 @@ namespace DBMon {
 			this.txtSql.Multiline = true;
 			this.txtSql.Name = "txtSql";
 			this.txtSql.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-			this.txtSql.Size = new System.Drawing.Size(387, 80);
+			this.txtSql.Size = new System.Drawing.Size(307, 80);
 			this.txtSql.TabIndex = 11;
 			// 
 			// lblWizard
@@ -387,7 +385,6 @@ namespace DBMon {
 			// キャンセル時に開いた時点へ戻せるようにする
 			dsItem.MONItems.AcceptChanges();
 			//
-			nconn.DataSource = dsConn.DBConnInfo;
 			cmbConn.DisplayMember = "ctitle";
 			cmbConn.ValueMember = "nconn";
 			cmbConn.DataSource = new DataView(dsConn.DBConnInfo, "", "ctitle", DataViewRowState.CurrentRows);
@@ -422,6 +419,19 @@ namespace DBMon {
 					cCom.setDataErrRowColor(dgvItem, row.Index);
 				}else{
 					cCom.unsetRowColor(dgvItem, row.Index);
+				}
+			}
+		}
+
+		/// <summary>
+		/// 接続先列は nconn から接続情報のタイトルを引いて表示する
+		/// </summary>
+		private void dgvItem_CellFormatting( object sender, DataGridViewCellFormattingEventArgs e ){
+			if( dgvItem.Columns[e.ColumnIndex].Name == "nconn" ){
+				DataRow conn = dsConn.DBConnInfo.Rows.Find(e.Value);
+				if( conn != null ){
+					e.Value = conn["ctitle"].ToString();
+					e.FormattingApplied = true;
 				}
 			}
 		}

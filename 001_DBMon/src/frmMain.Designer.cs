@@ -87,7 +87,7 @@ namespace DBMon {
             this.dsItem = new DBMon.DsItem();
             this.dsEnv = new DBMon.DsEnv();
             this.dataGridViewCheckBoxColumn1 = new System.Windows.Forms.DataGridViewCheckBoxColumn();
-            this.dgvValid = new System.Windows.Forms.DataGridViewCheckBoxColumn();
+            this.dgvValid = new DBMon.DataGridViewCheckBoxExColumn();
             this.dgvID = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.dgvBtnName = new System.Windows.Forms.DataGridViewButtonColumn();
             this.dgvTxtResult = new System.Windows.Forms.DataGridViewTextBoxColumn();
