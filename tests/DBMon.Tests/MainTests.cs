@@ -54,6 +54,38 @@ namespace DBMon.Tests {
 			}
 		}
 
+		private static void ClickCell(frmMain f, int id, string column) {
+			DataGridView dgv = TestUtil.Get<DataGridView>(f, "dgvItem");
+			DataGridViewRow row = Row(f, id);
+			dgv.CurrentCell = row.Cells[column];
+			TestUtil.Call(dgv, "OnCellContentClick", new DataGridViewCellEventArgs(dgv.Columns[column].Index, row.Index));
+		}
+
+		[Fact]
+		public void Grid_CheckBoxSwitchesMonitoring_NameButtonRunsAtOnce() {
+			int idOk, idErr;
+			string dir = MkData(out idOk, out idErr);
+			frmMain f = null;
+			var msgs = TestUtil.Answer(() => {
+				f = new frmMain();
+				f.Show();
+				ClickCell(f, idOk, "dgvValid");
+				ClickCell(f, idErr, "dgvValid");
+				TestUtil.Pump(() => false, 1500);
+				Assert.Empty(TestUtil.HistLines(dir));
+				ClickCell(f, idOk, "dgvBtnName");
+			});
+			try {
+				Assert.Equal("OFF", Row(f, idOk).Cells["dgvValid"].Value);
+				Assert.Equal(false, Row(f, idOk).Cells["dgvValid"].FormattedValue);
+				Assert.Equal("2", Row(f, idOk).Cells["dgvTxtResult"].Value);
+				Assert.Single(TestUtil.HistLines(dir));
+				Assert.DoesNotContain(msgs, m => m.StartsWith("実行エラー:"));
+			} finally {
+				f.Dispose();
+			}
+		}
+
 		[Fact]
 		public void FirstStart_WithoutEnvFile_OpensWithDefaults() {
 			TestUtil.NewDataDir();
