@@ -75,6 +75,15 @@ namespace DBMon.Tests {
 			GrpParam prm = grp.Graphs.Single();
 			Assert.Equal(GrpParam.GrpTypes.BAR, prm.Type);
 			Assert.Equal(new[] { "10" }, ((DataView)prm.DataSource).Cast<DataRowView>().Select(r => (string)r["cresult"]));
+			// 棒の中をクリックすると、その値と日付のポップアップが出る
+			int x = (int)TestUtil.Call(grp, "calcX", day.AddDays(1).AddHours(10));
+			int y = (int)TestUtil.Call(grp, "substY", TestUtil.Get<int>(grp, "p_zero_y") + 2);
+			TestUtil.Call(grp, "GrpCtrl_MouseDown", grp, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+			TestUtil.Pump(() => false, 300);
+			misaRo.GrpPopup pop = TestUtil.Get<misaRo.GrpPopup>(grp, "grpPopup");
+			Assert.StartsWith("10", TestUtil.Get<Label>(pop, "lblNum").Text);
+			Assert.True(pop.Visible);
+			Assert.StartsWith(day.AddDays(1).ToShortDateString(), TestUtil.Get<Label>(pop, "lblDate").Text);
 			f.Dispose();
 		}
 	}

@@ -214,9 +214,16 @@ namespace DKGraph {
         /// グラフを描画する。
         /// </summary>
         public void Draw() {
+            Draw(true);
+        }
+        /// <summary>
+        /// グラフを描画する（ペイントからは、表示中のポップアップを隠さずに描き直す。
+        /// Mono ではポップアップを表示するとこの画面のペイントが起きるため）。
+        /// </summary>
+        private void Draw(bool bHidePop) {
             // With no series nothing is cleared, so the old image stays on screen.
             if ((p_grps != null) && (p_grps.Length > 0)) {
-                HidePop();
+                if (bHidePop) { HidePop(); }
                 g.Clear(Color.White);
                 drawScale();
                 lblUnit.Text = p_grps[0].Unit;
@@ -681,7 +688,7 @@ namespace DKGraph {
         /// <param name="sender"></param>
         /// <param name="e"></param>
         private void GrpCtrl_Paint(object sender, PaintEventArgs e) {
-            this.Draw();
+            this.Draw(false);
         }
         /// <summary>
         /// 描画内容を全選択状態でクリップボードにコピー
