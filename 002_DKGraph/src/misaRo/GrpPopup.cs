@@ -140,6 +140,10 @@ namespace misaRo {
             SizeF _sizef = _g.MeasureString("m", lblMemo.Font);
             // Line height is the measured text height plus 2 px of margin.
             p_lin_h = Convert.ToInt32(_sizef.Height + 2);
+            // 測るために作ったハンドルは捨て、親（GrpCtrl）に入ってから作り直させる（Mono は親の無いうちに
+            // 作られたハンドルを親の下へ移さないので、表示しても画面に出ない）。
+            _g.Dispose();
+            DestroyHandle();
         }
 
         public double num {
