@@ -85,7 +85,7 @@ namespace DBMon.Tests {
 				Click(f, "btnAdd");
 				Click(f, "btnDel");
 				Click(f, "btnDel");
-				Assert.Equal(0, dsi.MONItems.Select().Length);
+				Assert.Empty(dsi.MONItems.Select());
 				f.Close();
 			});
 			Assert.Equal(new[] { "重複エラー", "パラメタエラー:名称", "パラメタエラー:SQL", "パラメタエラー:確認間隔", "パラメタエラー:確認間隔", "パラメタエラー:接続先" },
