@@ -315,6 +315,17 @@ namespace DBMon {
             return ret;
         }
 
+        // コード値の列（clmName）を、tbl の主キーで引いた行の dispName 列で表示する（CellFormatting 用）
+        public void fmtLookup(DataGridView dgv, DataGridViewCellFormattingEventArgs e, string clmName, DataTable tbl, string dispName) {
+            if (dgv.Columns[e.ColumnIndex].Name == clmName) {
+                DataRow row = tbl.Rows.Find(e.Value);
+                if (row != null) {
+                    e.Value = row[dispName].ToString();
+                    e.FormattingApplied = true;
+                }
+            }
+        }
+
         public void setDataErrRowColor(DataGridView dgv, int index) {
             // The selected color differs so a bad row stays marked while it is selected.
             dgv.Rows[index].DefaultCellStyle.BackColor = DATAERRColor;

@@ -390,13 +390,7 @@ namespace DBMon {
 		/// DBMS列は ndbms からDBMS情報の名前を引いて表示する
 		/// </summary>
 		private void dgvConn_CellFormatting( object sender, DataGridViewCellFormattingEventArgs e ){
-			if( dgvConn.Columns[e.ColumnIndex].Name == "ndbms" ){
-				DataRow dbms = dsConn.DBMSInfo.Rows.Find(e.Value);
-				if( dbms != null ){
-					e.Value = dbms["cname"].ToString();
-					e.FormattingApplied = true;
-				}
-			}
+			cCom.fmtLookup(dgvConn, e, "ndbms", dsConn.DBMSInfo, "cname");
 		}
 
 		/// <summary>

@@ -169,13 +169,7 @@ namespace DBMon {
 		/// 名称列は nid からモニター項目の名称を引いて表示する
 		/// </summary>
 		private void dgvHist_CellFormatting( object sender, DataGridViewCellFormattingEventArgs e ){
-			if( dgvHist.Columns[e.ColumnIndex].Name == "nid" ){
-				DataRow item = dsItem.MONItems.Rows.Find(e.Value);
-				if( item != null ){
-					e.Value = item["cname"].ToString();
-					e.FormattingApplied = true;
-				}
-			}
+			cCom.fmtLookup(dgvHist, e, "nid", dsItem.MONItems, "cname");
 		}
 
 		private void btnGraph_Click( object sender, System.EventArgs e ){

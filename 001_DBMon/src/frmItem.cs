@@ -427,13 +427,7 @@ namespace DBMon {
 		/// 接続先列は nconn から接続情報のタイトルを引いて表示する
 		/// </summary>
 		private void dgvItem_CellFormatting( object sender, DataGridViewCellFormattingEventArgs e ){
-			if( dgvItem.Columns[e.ColumnIndex].Name == "nconn" ){
-				DataRow conn = dsConn.DBConnInfo.Rows.Find(e.Value);
-				if( conn != null ){
-					e.Value = conn["ctitle"].ToString();
-					e.FormattingApplied = true;
-				}
-			}
+			cCom.fmtLookup(dgvItem, e, "nconn", dsConn.DBConnInfo, "ctitle");
 		}
 
 		/// <summary>

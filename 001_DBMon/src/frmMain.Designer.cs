@@ -370,6 +370,7 @@ namespace DBMon {
             this.dgvItem.Size = new System.Drawing.Size(412, 128);
             this.dgvItem.TabIndex = 2;
             this.dgvItem.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvItem_CellContentClick);
+            this.dgvItem.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.dgvItem_CellFormatting);
             // 
             // timMain
             // 

@@ -387,6 +387,13 @@ namespace DBMon {
 		}
 		
 		/// <summary>
+		/// 接続先列は接続情報のタイトルで表示する（Mono の DataGridViewComboBoxCell は DisplayMember で表示しないため）
+		/// </summary>
+		private void dgvItem_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e) {
+			cCom.fmtLookup(this.dgvItem, e, "dgvCmbConn", this.dsConn.DBConnInfo, "ctitle");
+		}
+
+		/// <summary>
 		/// 接続オブジェクトを作る
 		/// </summary>
 		private void MkConnObjs() {

@@ -79,6 +79,7 @@ namespace DBMon.Tests {
 				Assert.Equal("OFF", Row(f, idOk).Cells["dgvValid"].Value);
 				Assert.Equal(false, Row(f, idOk).Cells["dgvValid"].FormattedValue);
 				Assert.Equal("2", Row(f, idOk).Cells["dgvTxtResult"].Value);
+				Assert.Equal("ローカル", Row(f, idOk).Cells["dgvCmbConn"].FormattedValue);
 				Assert.Single(TestUtil.HistLines(dir));
 				Assert.DoesNotContain(msgs, m => m.StartsWith("実行エラー:"));
 			} finally {
