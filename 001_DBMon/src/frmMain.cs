@@ -54,6 +54,7 @@ namespace DBMon {
 		private bool p_running;
 		private bool p_size_seted;
 		private bool p_ldSuccess;
+		private bool p_loaded;
 		#endregion
 
 		/// <summary>
@@ -87,6 +88,9 @@ namespace DBMon {
 		/// フォームロード
 		/// </summary>
 		private void frmMain_Load(object sender, EventArgs e) {
+			// Mono は Load の中で Visible を変えると Load をもう一度呼ぶので、2回目は何もしない。
+			if (p_loaded) { return; }
+			p_loaded = true;
 			// The form stays hidden until ResizeByEnv decides whether to show it or start
 			// minimized.
 			this.Visible = false;

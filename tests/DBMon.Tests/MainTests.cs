@@ -120,7 +120,7 @@ namespace DBMon.Tests {
 				f.Close();
 				TestUtil.Pump(() => f.IsDisposed, 3000);
 			}, DialogResult.Yes, DialogResult.OK);
-			Assert.Contains(msgs, m => m.StartsWith("例外発生:接続情報のXMLファイル読込に失敗しました。"));
+			Assert.Single(msgs, m => m.StartsWith("例外発生:接続情報のXMLファイル読込に失敗しました。"));
 			Assert.Contains(msgs, m => m.StartsWith("確認:ファイルの読込に失敗しています。"));
 			Assert.True(f.IsDisposed);
 			Assert.Equal(items, File.ReadAllText(Path.Combine(dir, CommCls.FN_ITEM_XML)));
