@@ -52,7 +52,14 @@ namespace DBMon
             {
                 bool check = !(bool)this.FormattedValue;
                 this.EditingCellFormattedValue = check;
-                this.Value = check ? this.TrueValue : this.FalseValue;
+                if (this.TrueValue != null && this.FalseValue != null)
+                {
+                    this.Value = check ? this.TrueValue : this.FalseValue;
+                }
+                else
+                {
+                    this.Value = check;
+                }
             }
         }
 

@@ -62,8 +62,10 @@ namespace DBMon.Tests {
 				f.Show();
 				TestUtil.Get<Button>(f, "btnDrow").PerformClick();
 				Assert.False(((DataGridViewCheckBoxCellEx)dgv.Rows[1].Cells["ckSelect"]).Enabled);
-				Assert.True(dgv.Rows[1].ReadOnly);
-				dgv.Rows[0].Cells["ckSelect"].Value = true;
+				foreach (int row in new[] { 0, 1 }) {
+					TestUtil.Call(dgv, "OnCellContentClick", new DataGridViewCellEventArgs(dgv.Columns["ckSelect"].Index, row));
+				}
+				Assert.Equal(new object[] { true, false }, dgv.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["ckSelect"].FormattedValue));
 				dgv.Rows[0].Cells["cmbType"].Value = "棒";
 				TestUtil.Get<CheckBox>(f, "ckStart").Checked = true;
 				TestUtil.Get<DateTimePicker>(f, "dtpStart").Value = day.AddDays(1);
