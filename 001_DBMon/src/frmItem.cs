@@ -488,7 +488,8 @@ namespace DBMon {
 			try{
 				dsItem.MONItems.Rows.Add(row);
 				markRows();
-				dgvItem.CurrentCell = dgvItem.Rows[dgvItem.Rows.Count - 1].Cells["cname"];
+				// 追加した項目を選択する
+				this.BindingContext[dvItem].Position = dvItem.Find(row["nsort"]);
 			}catch( ConstraintException ex ){
 				cCom.MsgBoxCon(ex);
 			}

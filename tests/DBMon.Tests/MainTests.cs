@@ -34,24 +34,26 @@ namespace DBMon.Tests {
 
 		[Fact]
 		public void Monitoring_ChangeIsShownAndWrittenToHistory_FailingItemIsSwitchedOff() {
-			int idOk, idErr;
-			string dir = MkData(out idOk, out idErr);
-			frmMain f = null;
-			var msgs = TestUtil.Answer(() => {
-				f = new frmMain();
-				f.Show();
-				TestUtil.Pump(() => (string)Row(f, idErr).Cells["dgvValid"].Value == "OFF" && TestUtil.HistLines(dir).Length > 0, 10000);
+			TestUtil.Ui(() => {
+				int idOk, idErr;
+				string dir = MkData(out idOk, out idErr);
+				frmMain f = null;
+				var msgs = TestUtil.Answer(() => {
+					f = new frmMain();
+					f.Show();
+					TestUtil.Pump(() => (string)Row(f, idErr).Cells["dgvValid"].Value == "OFF" && TestUtil.HistLines(dir).Length > 0, 10000);
+				});
+				try {
+					Assert.Equal(Color.LightCyan, Row(f, idOk).DefaultCellStyle.BackColor);
+					Assert.Equal("2", Row(f, idOk).Cells["dgvTxtResult"].Value);
+					Assert.Matches("^" + idOk + ", .+, \"2\"$", TestUtil.HistLines(dir).Single());
+					Assert.Equal(Color.DarkOrange, Row(f, idErr).DefaultCellStyle.BackColor);
+					Assert.Equal("OFF", Row(f, idErr).Cells["dgvValid"].Value);
+					Assert.Contains(msgs, m => m.StartsWith("実行エラー:"));
+				} finally {
+					f.Dispose();
+				}
 			});
-			try {
-				Assert.Equal(Color.LightCyan, Row(f, idOk).DefaultCellStyle.BackColor);
-				Assert.Equal("2", Row(f, idOk).Cells["dgvTxtResult"].Value);
-				Assert.Matches("^" + idOk + ", .+, \"2\"$", TestUtil.HistLines(dir).Single());
-				Assert.Equal(Color.DarkOrange, Row(f, idErr).DefaultCellStyle.BackColor);
-				Assert.Equal("OFF", Row(f, idErr).Cells["dgvValid"].Value);
-				Assert.Contains(msgs, m => m.StartsWith("実行エラー:"));
-			} finally {
-				f.Dispose();
-			}
 		}
 
 		private static void ClickCell(frmMain f, int id, string column) {
@@ -63,68 +65,74 @@ namespace DBMon.Tests {
 
 		[Fact]
 		public void Grid_CheckBoxSwitchesMonitoring_NameButtonRunsAtOnce() {
-			int idOk, idErr;
-			string dir = MkData(out idOk, out idErr);
-			frmMain f = null;
-			var msgs = TestUtil.Answer(() => {
-				f = new frmMain();
-				f.Show();
-				ClickCell(f, idOk, "dgvValid");
-				ClickCell(f, idErr, "dgvValid");
-				TestUtil.Pump(() => false, 1500);
-				Assert.Empty(TestUtil.HistLines(dir));
-				ClickCell(f, idOk, "dgvBtnName");
+			TestUtil.Ui(() => {
+				int idOk, idErr;
+				string dir = MkData(out idOk, out idErr);
+				frmMain f = null;
+				var msgs = TestUtil.Answer(() => {
+					f = new frmMain();
+					f.Show();
+					ClickCell(f, idOk, "dgvValid");
+					ClickCell(f, idErr, "dgvValid");
+					TestUtil.Pump(() => false, 1500);
+					Assert.Empty(TestUtil.HistLines(dir));
+					ClickCell(f, idOk, "dgvBtnName");
+				});
+				try {
+					Assert.Equal("OFF", Row(f, idOk).Cells["dgvValid"].Value);
+					Assert.Equal(false, Row(f, idOk).Cells["dgvValid"].FormattedValue);
+					Assert.Equal("2", Row(f, idOk).Cells["dgvTxtResult"].Value);
+					Assert.Equal("ローカル", Row(f, idOk).Cells["dgvCmbConn"].FormattedValue);
+					Assert.Single(TestUtil.HistLines(dir));
+					Assert.DoesNotContain(msgs, m => m.StartsWith("実行エラー:"));
+				} finally {
+					f.Dispose();
+				}
 			});
-			try {
-				Assert.Equal("OFF", Row(f, idOk).Cells["dgvValid"].Value);
-				Assert.Equal(false, Row(f, idOk).Cells["dgvValid"].FormattedValue);
-				Assert.Equal("2", Row(f, idOk).Cells["dgvTxtResult"].Value);
-				Assert.Equal("ローカル", Row(f, idOk).Cells["dgvCmbConn"].FormattedValue);
-				Assert.Single(TestUtil.HistLines(dir));
-				Assert.DoesNotContain(msgs, m => m.StartsWith("実行エラー:"));
-			} finally {
-				f.Dispose();
-			}
 		}
 
 		[Fact]
 		public void FirstStart_WithoutEnvFile_OpensWithDefaults() {
-			TestUtil.NewDataDir();
-			frmMain f = null;
-			var msgs = TestUtil.Answer(() => { f = new frmMain(); f.Show(); TestUtil.Pump(() => false, 300); });
-			try {
-				Assert.StartsWith("例外発生:環境ファイル読込に失敗しました。", msgs.Single());
-				Assert.True(f.Visible);
-				Assert.Equal(1.0, f.Opacity);
-				DataGridView dgv = TestUtil.Get<DataGridView>(f, "dgvItem");
-				Assert.Equal(new[] { 180, 110, 110, 100, 80 },
-					new[] { "dgvBtnName", "dgvTxtResult", "dgvTxtTime", "dgvCmbConn", "dgvTxtSpan" }.Select(c => dgv.Columns[c].Width));
-				Assert.True(TestUtil.Get<ToolStripMenuItem>(f, "mnuSBar").Checked);
-			} finally {
-				f.Dispose();
-			}
+			TestUtil.Ui(() => {
+				TestUtil.NewDataDir();
+				frmMain f = null;
+				var msgs = TestUtil.Answer(() => { f = new frmMain(); f.Show(); TestUtil.Pump(() => false, 300); });
+				try {
+					Assert.StartsWith("例外発生:環境ファイル読込に失敗しました。", msgs.Single());
+					Assert.True(f.Visible, "Visible");
+					Assert.Equal(1.0, f.Opacity);
+					DataGridView dgv = TestUtil.Get<DataGridView>(f, "dgvItem");
+					Assert.Equal(new[] { 180, 110, 110, 100, 80 },
+						new[] { "dgvBtnName", "dgvTxtResult", "dgvTxtTime", "dgvCmbConn", "dgvTxtSpan" }.Select(c => dgv.Columns[c].Width));
+					Assert.True(TestUtil.Get<ToolStripMenuItem>(f, "mnuSBar").Checked, "mnuSBar");
+				} finally {
+					f.Dispose();
+				}
+			});
 		}
 
 		[Fact]
 		public void ExitAfterFailedLoad_DoesNotSave() {
-			int idOk, idErr;
-			string dir = MkData(out idOk, out idErr);
-			string items = File.ReadAllText(Path.Combine(dir, CommCls.FN_ITEM_XML));
-			File.WriteAllText(Path.Combine(dir, CommCls.FN_CONN_XML), "<DsConn><DBConnInfo>");
-			frmMain f = null;
-			var msgs = TestUtil.Answer(() => {
-				f = new frmMain();
-				f.Show();
-				TestUtil.Pump(() => false, 300);
-				f.Handle.ToString();	// Mono では Show() の後にハンドルが作り直し待ちのことがある
-				f.Close();
-				TestUtil.Pump(() => f.IsDisposed, 3000);
-			}, DialogResult.Yes, DialogResult.OK);
-			Assert.Single(msgs, m => m.StartsWith("例外発生:接続情報のXMLファイル読込に失敗しました。"));
-			Assert.Contains(msgs, m => m.StartsWith("確認:ファイルの読込に失敗しています。"));
-			Assert.True(f.IsDisposed);
-			Assert.Equal(items, File.ReadAllText(Path.Combine(dir, CommCls.FN_ITEM_XML)));
-			Assert.False(File.Exists(Path.Combine(dir, CommCls.FN_ENV_XML)));
+			TestUtil.Ui(() => {
+				int idOk, idErr;
+				string dir = MkData(out idOk, out idErr);
+				string items = File.ReadAllText(Path.Combine(dir, CommCls.FN_ITEM_XML));
+				File.WriteAllText(Path.Combine(dir, CommCls.FN_CONN_XML), "<DsConn><DBConnInfo>");
+				frmMain f = null;
+				var msgs = TestUtil.Answer(() => {
+					f = new frmMain();
+					f.Show();
+					TestUtil.Pump(() => false, 300);
+					f.Handle.ToString();	// Mono では Show() の後にハンドルが作り直し待ちのことがある
+					f.Close();
+					TestUtil.Pump(() => f.IsDisposed, 3000);
+				}, DialogResult.Yes, DialogResult.OK);
+				Assert.Single(msgs, m => m.StartsWith("例外発生:接続情報のXMLファイル読込に失敗しました。"));
+				Assert.Contains(msgs, m => m.StartsWith("確認:ファイルの読込に失敗しています。"));
+				Assert.True(f.IsDisposed);
+				Assert.Equal(items, File.ReadAllText(Path.Combine(dir, CommCls.FN_ITEM_XML)));
+				Assert.False(File.Exists(Path.Combine(dir, CommCls.FN_ENV_XML)));
+			});
 		}
 	}
 }

@@ -118,5 +118,26 @@ namespace DBMon.Tests {
 				return sr.ReadToEnd().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
 			}
 		}
+
+		/// <summary>
+		/// 画面を使うテストの本体を新しいスレッドで動かす（Mono では前のテストの画面のメッセージや状態が
+		/// スレッドに残り、後のテストのグリッドや表示が遅れることがあるため）
+		/// </summary>
+		public static void Ui(Action body) {
+			Exception error = null;
+			Thread th = new Thread(() => {
+				try {
+					body();
+				} catch (Exception ex) {
+					error = ex;
+				}
+			});
+			th.SetApartmentState(ApartmentState.STA);
+			th.Start();
+			th.Join();
+			if (error != null) {
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+			}
+		}
 	}
 }
