@@ -96,17 +96,17 @@ namespace DBMon {
 		/// </summary>
 		public DataTable getTables(int nconn) {
 			DB_TYPE typ;
-			DataRow dbms = getDbmsRow(p_dsConn.DBConnInfo.Rows.Find(nconn));
-			int nflag = Convert.ToInt32(dbms["nflag"]);
-			if ((nflag & (int)CommCls.TBLIST_FLAG.SYS_SQL) == 0) {
-				throw new NotSupportedException(dbms["cname"].ToString() + "はテーブル一覧を取得できません。");
-			}
-			bool bSchema = (nflag & (int)(CommCls.TBLIST_FLAG.TB_SCHEMA | CommCls.TBLIST_FLAG.TB_OWNER)) != 0;
-			DataTable tbl = new DataTable("Tables");
-			tbl.Columns.Add("cschema", typeof(string));
-			tbl.Columns.Add("ctable", typeof(string));
-			tbl.Columns.Add("ctype", typeof(string));
 			using (DbConnection conn = getConnObj(nconn, out typ)) {
+				DataRow dbms = getDbmsRow(p_dsConn.DBConnInfo.Rows.Find(nconn));
+				int nflag = Convert.ToInt32(dbms["nflag"]);
+				if ((nflag & (int)CommCls.TBLIST_FLAG.SYS_SQL) == 0) {
+					throw new NotSupportedException(dbms["cname"].ToString() + "はテーブル一覧を取得できません。");
+				}
+				bool bSchema = (nflag & (int)(CommCls.TBLIST_FLAG.TB_SCHEMA | CommCls.TBLIST_FLAG.TB_OWNER)) != 0;
+				DataTable tbl = new DataTable("Tables");
+				tbl.Columns.Add("cschema", typeof(string));
+				tbl.Columns.Add("ctable", typeof(string));
+				tbl.Columns.Add("ctype", typeof(string));
 				conn.Open();
 				using (DbCommand cmd = conn.CreateCommand()) {
 					cmd.CommandText = dbms["ctblsql"].ToString();
@@ -116,8 +116,8 @@ namespace DBMon {
 						}
 					}
 				}
+				return tbl;
 			}
-			return tbl;
 		}
 	}
 }
