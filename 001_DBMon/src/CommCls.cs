@@ -315,6 +315,14 @@ namespace DBMon {
             return ret;
         }
 
+        // DataGridView の選択行に結び付いたデータ行（選択が無ければ null）
+        public DataRowView curRowView(DataGridView dgv) {
+            if (dgv.CurrentRow == null) {
+                return null;
+            }
+            return (DataRowView)dgv.CurrentRow.DataBoundItem;
+        }
+
         // コード値の列（clmName）を、tbl の主キーで引いた行の dispName 列で表示する（CellFormatting 用）
         public void fmtLookup(DataGridView dgv, DataGridViewCellFormattingEventArgs e, string clmName, DataTable tbl, string dispName) {
             if (dgv.Columns[e.ColumnIndex].Name == clmName) {

@@ -377,16 +377,6 @@ namespace DBMon {
 		}
 
 		/// <summary>
-		/// 選択中の接続情報
-		/// </summary>
-		private DataRowView curRow(){
-			if( dgvConn.CurrentRow == null ){
-				return null;
-			}
-			return (DataRowView)dgvConn.CurrentRow.DataBoundItem;
-		}
-
-		/// <summary>
 		/// DBMS列は ndbms からDBMS情報の名前を引いて表示する
 		/// </summary>
 		private void dgvConn_CellFormatting( object sender, DataGridViewCellFormattingEventArgs e ){
@@ -397,7 +387,7 @@ namespace DBMon {
 		/// 選択行を入力欄に表示する
 		/// </summary>
 		private void dgvConn_SelectionChanged( object sender, System.EventArgs e ){
-			DataRowView drv = curRow();
+			DataRowView drv = cCom.curRowView(dgvConn);
 			if( drv == null ){
 				return;
 			}
@@ -477,7 +467,7 @@ namespace DBMon {
 		}
 
 		private void btnUpd_Click( object sender, System.EventArgs e ){
-			DataRowView drv = curRow();
+			DataRowView drv = cCom.curRowView(dgvConn);
 			if( drv == null || !chkParam() ){
 				return;
 			}
@@ -492,7 +482,7 @@ namespace DBMon {
 		}
 
 		private void btnDel_Click( object sender, System.EventArgs e ){
-			DataRowView drv = curRow();
+			DataRowView drv = cCom.curRowView(dgvConn);
 			if( drv == null ){
 				return;
 			}

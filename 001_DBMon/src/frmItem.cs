@@ -394,16 +394,6 @@ namespace DBMon {
 		}
 
 		/// <summary>
-		/// 選択中のモニター項目
-		/// </summary>
-		private DataRowView curRow(){
-			if( dgvItem.CurrentRow == null ){
-				return null;
-			}
-			return (DataRowView)dgvItem.CurrentRow.DataBoundItem;
-		}
-
-		/// <summary>
 		/// 接続情報が無い行に印を付ける
 		/// </summary>
 		private void dgvItem_DataBindingComplete( object sender, DataGridViewBindingCompleteEventArgs e ){
@@ -434,7 +424,7 @@ namespace DBMon {
 		/// 選択行を入力欄に表示する
 		/// </summary>
 		private void dgvItem_SelectionChanged( object sender, System.EventArgs e ){
-			DataRowView drv = curRow();
+			DataRowView drv = cCom.curRowView(dgvItem);
 			if( drv == null ){
 				return;
 			}
@@ -496,7 +486,7 @@ namespace DBMon {
 		}
 
 		private void btnUpd_Click( object sender, System.EventArgs e ){
-			DataRowView drv = curRow();
+			DataRowView drv = cCom.curRowView(dgvItem);
 			if( drv == null || !chkParam() ){
 				return;
 			}
@@ -512,7 +502,7 @@ namespace DBMon {
 		}
 
 		private void btnDel_Click( object sender, System.EventArgs e ){
-			DataRowView drv = curRow();
+			DataRowView drv = cCom.curRowView(dgvItem);
 			if( drv != null ){
 				drv.Row.Delete();
 				markRows();

@@ -206,10 +206,10 @@ namespace DBMon {
 		/// </summary>
 		private void dgvTable_SelectionChanged( object sender, System.EventArgs e ){
 			dgvColumn.DataSource = null;
-			if( dgvTable.CurrentRow == null ){
+			DataRowView drv = cCom.curRowView(dgvTable);
+			if( drv == null ){
 				return;
 			}
-			DataRowView drv = (DataRowView)dgvTable.CurrentRow.DataBoundItem;
 			string name = drv["ctable"].ToString();
 			if( drv["cschema"].ToString().Length > 0 ){
 				name = drv["cschema"].ToString() + "." + name;
