@@ -619,6 +619,7 @@ namespace DBMon {
 					row.DefaultCellStyle.SelectionForeColor = (this.dgvItem.DefaultCellStyle.SelectionForeColor);
 				}
 			}
+			this.dgvItem.Invalidate();
 		}
 
 		/// <summary>
