@@ -271,9 +271,7 @@ namespace DBMon {
         public int findPosition(DataGridView dgv, string clmName, object key) {
             int ret = 0;
             foreach (DataGridViewRow row in dgv.Rows) {
-                // The column name in clmName is not used; matching always reads the "nconn" cell,
-                // and a null cell value throws here because Equals is called on it.
-                if ((row.Cells["nconn"].Value).Equals(key)) {
+                if (Equals(row.Cells[clmName].Value, key)) {
                     break;
                 }
                 ret++;

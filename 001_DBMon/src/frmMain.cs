@@ -1050,14 +1050,17 @@ namespace DBMon {
 		/// 再読込メニュークリック
 		/// </summary>
 		private void mnuLoad_Click(object sender, EventArgs e) {
-			// This reloads only the datasets. p_ldSuccess reflects the first file that fails to
-			// load.
+			// This reloads the datasets, then takes p_env from the reloaded table and rebuilds the
+			// connection objects and p_items. p_ldSuccess reflects the first file that fails to load.
 			if (cCom.MsgBoxYN("編集内容を破棄して保存情報をロードしなおします。\r\nよろしいですか？")) {
 				if (this.p_ldSuccess = ldEnv()) {					// 環境依存データ
 					if (this.p_ldSuccess = ldConn()) {				// DB接続情報
 						this.p_ldSuccess = ldItem();				// モニター項目情報
 					}
 				}
+				this.p_env = (DsEnv.dbmonEnvRow)this.dsEnv.dbmonEnv.Rows[0];
+				MkConnObjs();
+				InitItems();
 			}
 		}
 		
@@ -1066,12 +1069,15 @@ namespace DBMon {
 		/// </summary>
 		private void mnuCkAll_Click(object sender, EventArgs e) {
 			int icnt = 0;
+			// 進捗表示の DoEvents でタイマー処理が割り込まないように、一括確認中はタイマーを止める。
+			this.timMain.Stop();
 			// 監視項目分ループ
 			for (int i = 0; i < this.p_items.Length; i++) {
 				wrCount(i+1, this.p_items.Length);
 				//
 				if (Run(p_items[i].id, false, ref this.p_items[i].result)) { icnt++; }
 			}
+			this.timMain.Start();
 			string msg = "一括確認(" + icnt.ToString() +"件)";
 			wrMsg(msg, false, true);
 		}

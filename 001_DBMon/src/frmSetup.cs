@@ -463,6 +463,10 @@ namespace DBMon {
 			if( chkParam() ){
 				try{
 					rowSet();
+					// 設定行が無かった場合は、作った行を表に加える
+					if( env.RowState == System.Data.DataRowState.Detached ){
+						dsEnv.dbmonEnv.Rows.Add( env );
+					}
 					// AcceptChanges marks the edited row as unchanged before it is written, so the
 					// data set shows no pending edits after saving.
 					dsEnv.AcceptChanges();

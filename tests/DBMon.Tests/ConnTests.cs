@@ -72,6 +72,12 @@ namespace DBMon.Tests {
 				frmConn f = new frmConn(ds, dsi);
 				var msgs = TestUtil.Answer(() => {
 					f.Show();
+					// findPosition は指定した列で行を探す
+					DataGridView dgv = TestUtil.Get<DataGridView>(f, "dgvConn");
+					foreach (int nconn in new[] { used, free }) {
+						object title = ds.DBConnInfo.Rows.Find(nconn)["ctitle"];
+						Assert.Equal(nconn, dgv.Rows[new CommCls().findPosition(dgv, "ctitle", title)].Cells["nconn"].Value);
+					}
 					Select(f, used);
 					Click(f, "btnDel");
 					Select(f, free);

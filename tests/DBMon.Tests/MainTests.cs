@@ -92,6 +92,33 @@ namespace DBMon.Tests {
 		}
 
 		[Fact]
+		public void Reload_TakesTheReloadedEnvRowAndItems() {
+			TestUtil.Ui(() => {
+				int idOk, idErr;
+				string dir = MkData(out idOk, out idErr);
+				frmMain f = null;
+				int idNew = 0;
+				var msgs = TestUtil.Answer(() => {
+					f = new frmMain();
+					f.Show();
+					TestUtil.Call(f, "mnuSave_Click", f, EventArgs.Empty);
+					DsItem dsi = new DsItem();
+					dsi.ReadXml(Path.Combine(dir, CommCls.FN_ITEM_XML), XmlReadMode.Auto);
+					idNew = TestUtil.AddItem(dsi, "追加", (int)dsi.MONItems.Rows[0]["nconn"], "SELECT v + 1 FROM t", "");
+					dsi.MONItems.WriteXml(Path.Combine(dir, CommCls.FN_ITEM_XML));
+					TestUtil.Call(f, "mnuLoad_Click", f, EventArgs.Empty);
+					ClickCell(f, idNew, "dgvBtnName");
+				}, DialogResult.OK);
+				try {
+					Assert.Equal(DataRowState.Unchanged, TestUtil.Get<DsEnv.dbmonEnvRow>(f, "p_env").RowState);
+					Assert.Equal("3", Row(f, idNew).Cells["dgvTxtResult"].Value);
+				} finally {
+					f.Dispose();
+				}
+			});
+		}
+
+		[Fact]
 		public void FirstStart_WithoutEnvFile_OpensWithDefaults() {
 			TestUtil.Ui(() => {
 				TestUtil.NewDataDir();

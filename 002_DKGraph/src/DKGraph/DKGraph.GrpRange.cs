@@ -36,7 +36,8 @@ namespace DKGraph {
         /// </summary>
         public DateTime MaxX {
             set {
-                if (value > this.p_max_x) {
+                // The shifted day is compared, so a later midnight date still moves the max on.
+                if (value.AddDays(1).Date > this.p_max_x) {
                     // The stored max is the day after the latest date, which leaves one empty slot
                     // on the right so the last point is not drawn on the edge.
                     p_max_x = value.AddDays(1).Date;//グラフの右端に１マスずれるようにする。

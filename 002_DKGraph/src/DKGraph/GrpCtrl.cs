@@ -112,6 +112,16 @@ namespace DKGraph {
             if (disposing && (components != null)) {
                 components.Dispose();
             }
+            // Load で作った描画用のオブジェクトを解放する
+            if (disposing && (p_font != null)) {
+                g.Dispose();
+                p_font.Dispose();
+                pen_b.Dispose();
+                pen_g.Dispose();
+                brsh_b.Dispose();
+                StrFmtCenter.Dispose();
+                StrFmtRight.Dispose();
+            }
             base.Dispose(disposing);
         }
         #region Windows フォーム デザイナで生成されたコード
@@ -347,6 +357,8 @@ namespace DKGraph {
                     g.DrawLine(p, p_zero_x, y, p_zero_x + p_size_x, y);
                 }
             }
+            sb.Dispose();
+            p.Dispose();
         }
         /// <summary>
         /// 算出が必要なサイズ用変数の算出をおこなう。
@@ -456,8 +468,9 @@ namespace DKGraph {
                 }
             }
             // Left margin is sized to the widest Y label; this overwrites the fixed 40 set in
-            // Load, so calcSizes must see the updated value before p_size_x is trusted.
+            // Load, so calcSizes runs again to fit p_size_x to it.
             p_zero_x = BLANK_SIDE + calcSize(_cnt);
+            calcSizes();
         }
         /// <summary>
         /// 目盛りを描画する。
@@ -699,9 +712,13 @@ namespace DKGraph {
                 // pass and then restored.
                 Graphics _gBk = g;
                 g = Graphics.FromImage(bmp);
-                this.Draw();//描画
-                Clipboard.SetData(DataFormats.Bitmap, bmp);
-                g = _gBk;//戻す
+                try {
+                    this.Draw();//描画
+                    Clipboard.SetData(DataFormats.Bitmap, bmp);
+                } finally {
+                    g.Dispose();
+                    g = _gBk;//戻す
+                }
             }
         }
         #endregion
