@@ -32,7 +32,7 @@ namespace DBMon
         }
 
         //指定の文字列から指定の長さのバイト配列を作成
-        private static Byte[] CnvToFixSizeBytes(string strIn, int size, int sift)
+        private static Byte[] CnvToFixSizeBytes(string strIn, int size, int shift)
         {
             int i;
             Byte[] bytes = new Byte[size];
@@ -41,7 +41,7 @@ namespace DBMon
             {
                 // Each char is cast to a byte after adding the shift, so only its low 8 bits
                 // count; for "ab" with size 4 and shift 1 the bytes are 0x62,0x63,0x62,0x63.
-                bytes[i] = (Byte)(strIn[i % strIn.Length] + sift);
+                bytes[i] = (Byte)(strIn[i % strIn.Length] + shift);
             }
 
             return bytes;
@@ -141,7 +141,7 @@ namespace DBMon
         }
 
        // 暗号化
-        public string DecEncodeStr(string strSource)
+        public string DesEncodeStr(string strSource)
         {
             Byte[] encode;
             string strEncode;

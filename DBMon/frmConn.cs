@@ -448,7 +448,7 @@ namespace DBMon {
 			row["cdb"] = txtDb.Text;
 			row["cpath"] = txtPath.Text;
 			row["cuid"] = txtUid.Text;
-			row["cpasswd"] = new clsCrypt(CommCls.CRYPT_KEY).DecEncodeStr(txtPasswd.Text);
+			row["cpasswd"] = new clsCrypt(CommCls.CRYPT_KEY).DesEncodeStr(txtPasswd.Text);
 		}
 
 		private void btnAdd_Click( object sender, System.EventArgs e ){

@@ -47,7 +47,7 @@ namespace DBMon.Tests {
 		/// 接続情報を1件追加して nconn を返す（パスワードは暗号化して保持）
 		/// </summary>
 		public static int AddConn(DsConn ds, string title, int ndbms, string server, string db, string path, string uid, string passwd) {
-			string enc = new clsCrypt(CommCls.CRYPT_KEY).DecEncodeStr(passwd);
+			string enc = new clsCrypt(CommCls.CRYPT_KEY).DesEncodeStr(passwd);
 			DataRow row = ds.DBConnInfo.Rows.Add(null, title, ndbms, "", server, db, path, uid, enc);
 			return (int)row["nconn"];
 		}
