@@ -104,13 +104,13 @@ namespace DBMon {
 				p_ldSuccess = ldItem();			// モニター項目情報・エラーになったらモニター関連読まない
 			}
 			//
-			this.dvDbms = new System.Data.DataView((DataTable)this.dsConn.DBMSInfo);
+			this.dvDbms = new System.Data.DataView(this.dsConn.DBMSInfo);
 			this.dvDbms.Sort = this.dsConn.DBMSInfo.ndbmsColumn.ColumnName;
 			//
-			this.dvConn = new System.Data.DataView((DataTable)this.dsConn.DBConnInfo);
+			this.dvConn = new System.Data.DataView(this.dsConn.DBConnInfo);
 			this.dvConn.Sort = this.dsConn.DBConnInfo.ctitleColumn.ColumnName;
 			//
-			this.dvItem = new System.Data.DataView((DataTable)this.dsItem.MONItems);
+			this.dvItem = new System.Data.DataView(this.dsItem.MONItems);
 			this.dvItem.Sort = this.dsItem.MONItems.nidColumn.ColumnName;
 			//
 			// 初回だけ接続オブジェクト作る
@@ -168,7 +168,7 @@ namespace DBMon {
 		/// </summary>
 		private void setOpacity() {
 			// NOpacity is a percentage, so 80 gives 0.8.
-			this.Opacity = (((double)System.Convert.ToDouble(this.p_env.NOpacity)) / 100);
+			this.Opacity = System.Convert.ToDouble(this.p_env.NOpacity) / 100;
 		}
 		
 		/// <summary>
@@ -634,8 +634,7 @@ namespace DBMon {
 			Boolean bres;
 			string sNewRes;
 			//
-			object oNewRes = new object();
-			oNewRes = sresult;
+			object oNewRes = sresult;
 			bres = Execute(id, bforce, ref oNewRes);
 			if (bres) {
 				// A null query result is compared as an empty string. It is stored in cresult as
@@ -765,7 +764,7 @@ namespace DBMon {
 		private void timMain_Tick(object sender, EventArgs e) {
 			// Integer division turns the interval into whole seconds. 1000 ms gives 1, but any
 			// interval under 1000 gives 0, and then counts never decrease.
-			int sec = Convert.ToInt32(timMain.Interval / 1000);
+			int sec = timMain.Interval / 1000;
 			CountDownRun(sec);
 		}
 
